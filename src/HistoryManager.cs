@@ -106,22 +106,40 @@ public class RedoData
     {
         target = editor;
         // The fields are copied so that later edits to the live cell leave the snapshot unchanged.
-        // Only position, data, block type, uid and the flag are kept; attributes and floor come
-        // back as defaults on undo or redo.
-        cellData = new CellData()
+        cellData = Copy(cell);
+        tileData = Copy(tile);
+    }
+
+    static CellData Copy(CellData cell)
+    {
+        return new CellData()
         {
             x = cell.x,
             y = cell.y,
             data = cell.data,
             blockType = cell.blockType,
             uid = cell.uid,
+            tileType = cell.tileType,
+            attrType1 = cell.attrType1,
+            attrType2 = cell.attrType2,
+            attrType3 = cell.attrType3,
+            attr1 = cell.attr1,
+            attr2 = cell.attr2,
+            attr3 = cell.attr3,
+            attrValue1 = cell.attrValue1,
+            attrValue2 = cell.attrValue2,
+            attrValue3 = cell.attrValue3,
         };
+    }
 
-        tileData = new TileData()
+    static TileData Copy(TileData tile)
+    {
+        return new TileData()
         {
             x = tile.x,
             y = tile.y,
             data = tile.data,
+            floor = tile.floor,
             targetBlock = tile.targetBlock
         };
     }
@@ -130,24 +148,7 @@ public class RedoData
     {
         // The fields are copied again so the live cell never shares the snapshot, which must stay
         // intact for later undo or redo.
-        CellData tempCell = new CellData()
-        {
-            x = cellData.x,
-            y = cellData.y,
-            data = cellData.data,
-            blockType = cellData.blockType,
-            uid = cellData.uid
-        };
-
-        TileData tempTile = new TileData()
-        {
-            x = tileData.x,
-            y = tileData.y,
-            data = tileData.data,
-            targetBlock = tileData.targetBlock
-        };
-
-        target.UpdateCell(tempCell);
-        target.UpdateTile(tempTile);
+        target.UpdateCell(Copy(cellData));
+        target.UpdateTile(Copy(tileData));
     }
 }

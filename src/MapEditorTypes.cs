@@ -80,3 +80,75 @@ public class StageData
     public int mapSizeY;
     public bool[] bricks;
 }
+
+public enum ToolItemType
+{
+    BRICK,
+    REMOVE,
+    BLOCK,
+    FRUIT,
+    BOMB,
+    REVERSE,
+    TIMEBOMB,
+    VINE,
+    LEAVES,
+    STONE,
+    WOOD,
+    BUSH,
+    FLOOR,
+    FLAG
+}
+
+public enum CellType1
+{
+    None,
+    Fruit,
+    Bomb,
+    Reverse,
+    TimeBomb
+}
+
+public enum CellType2
+{
+    None,
+    Vine
+}
+
+public enum CellType3
+{
+    None,
+    Leave1 = 1,
+    Leave2,
+    Leave3,
+    Leave4
+}
+
+public enum BlockType
+{
+    None,
+    Normal,
+    Stone,
+    Wood,
+    Bush1 = 4,
+    Bush2,
+    Bush3,
+    Bush4
+}
+
+public enum CellType
+{
+    None,
+    Normal
+}
+
+public enum MapMissionType
+{
+    Score,
+    ClearBlock,
+    Flag
+}
+
+public enum MAPSIZE
+{
+    SIZE_4X4
+}
