@@ -45,11 +45,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
     }
 
     public struct Quaternion
@@ -126,7 +121,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time;
-        public static float deltaTime;
     }
 
     public enum RuntimePlatform
@@ -271,7 +265,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        readonly List<(AudioClip clip, float left)> oneShots = new List<(AudioClip, float)>();
+        readonly List<(AudioClip clip, float end)> oneShots = new List<(AudioClip, float)>();
 
         public AudioClip clip;
         public bool loop;
@@ -307,14 +301,12 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot)
         {
             if (enabled)
-                oneShots.Add((oneShot, oneShot.length));
+                oneShots.Add((oneShot, Time.time + oneShot.length));
         }
 
         internal override void Tick(float deltaTime)
         {
-            for (int i = oneShots.Count - 1; i >= 0; i--)
-                if ((oneShots[i] = (oneShots[i].clip, oneShots[i].left - deltaTime)).left <= 0f)
-                    oneShots.RemoveAt(i);
+            oneShots.RemoveAll(shot => shot.end <= Time.time);
             if (isPlaying && (time += deltaTime) >= clip.length)
             {
                 if (loop)

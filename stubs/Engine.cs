@@ -390,7 +390,6 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
-            Time.deltaTime = frameTime;
             Time.time += frameTime;
             RunStarts();
             foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => b.started))
@@ -520,7 +519,7 @@ namespace UnityEngine
                 Call(behaviour, "OnDestroy");
             go.destroyed = true;
             go.components.ForEach(c => c.destroyed = true);
-            if (go.transform.parent != null && !go.transform.parent.destroyed)
+            if (go.transform.parent != null)
                 go.transform.SetParent(null);
             objects.Remove(go);
         }
