@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Numerics;
 
 /**
  * Comparer for alphebetizing and sorting numbers properly - natural sorting
@@ -86,8 +87,8 @@ public class AlphanumComparatorFast : IComparer
 			if (Char.IsDigit(thisChunk[0]) && Char.IsDigit(thatChunk[0]))
 			{
 				// if both chunks are numeric, then compare numerically
-				int thisNumericChunk_local = int.Parse(sThisChunk);
-				int thatNumericChunk_local = int.Parse(sThatChunk);
+				BigInteger thisNumericChunk_local = BigInteger.Parse(sThisChunk);
+				BigInteger thatNumericChunk_local = BigInteger.Parse(sThatChunk);
 				
 				result = thisNumericChunk_local.CompareTo(thatNumericChunk_local);
 			}

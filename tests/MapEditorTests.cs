@@ -121,10 +121,10 @@ public class MapEditorTests
     [Fact]
     public void NaturalOrderComparesDigitRunsByValueAndTextRunsAsText()
     {
-        FileInfo[] files = { new FileInfo("map10.json"), new FileInfo("b1.json"), new FileInfo("map9.json"), new FileInfo("a2.json"), new FileInfo("map9a.json") };
+        FileInfo[] files = { new FileInfo("map10.json"), new FileInfo("b1.json"), new FileInfo("map9.json"), new FileInfo("a2.json"), new FileInfo("map9a.json"), new FileInfo("map20261214054300.json") };
         System.Array.Sort(files, new AlphanumComparatorFast());
 
-        Assert.Equal(new[] { "a2.json", "b1.json", "map9.json", "map9a.json", "map10.json" }, System.Array.ConvertAll(files, f => f.Name));
+        Assert.Equal(new[] { "a2.json", "b1.json", "map9.json", "map9a.json", "map10.json", "map20261214054300.json" }, System.Array.ConvertAll(files, f => f.Name));
     }
 
     [Fact]
