@@ -87,10 +87,10 @@ public class AlphanumComparatorFast : IComparer
 			if (Char.IsDigit(thisChunk[0]) && Char.IsDigit(thatChunk[0]))
 			{
 				// if both chunks are numeric, then compare numerically
-				BigInteger thisNumericChunk_local = BigInteger.Parse(sThisChunk);
-				BigInteger thatNumericChunk_local = BigInteger.Parse(sThatChunk);
+				BigInteger thisNumericChunk = BigInteger.Parse(sThisChunk);
+				BigInteger thatNumericChunk = BigInteger.Parse(sThatChunk);
 				
-				result = thisNumericChunk_local.CompareTo(thatNumericChunk_local);
+				result = thisNumericChunk.CompareTo(thatNumericChunk);
 			}
 			
 			else
