@@ -279,7 +279,7 @@ public class ResultStagePopup : MonoBehaviour
             if(bonusStar > 1)
             {
                 mainStar.color = Color.white;
-                yield return StartCoroutine(MoveStartToLeft(0));
+                yield return StartCoroutine(MoveStarToLeft(0));
                 // Redraws the track one star further along and hides the centre icon, since that
                 // reward was just shown as claimed.
                 MoveReward(0, true);
@@ -292,7 +292,7 @@ public class ResultStagePopup : MonoBehaviour
             {
                 mainStar.color = Color.white;
                 MoveReward(1, true);
-                yield return StartCoroutine(MoveStartToLeft(1));
+                yield return StartCoroutine(MoveStarToLeft(1));
                 MoveReward(1, true);
                 yield return StartCoroutine(MoveStarToTop(oldStar + 3));
                 m_totalstar.text = "x " + (oldTotalStar + 3);
@@ -358,7 +358,7 @@ public class ResultStagePopup : MonoBehaviour
     /// Hides the star at idx and plays the bonus "move" trigger; the extra frame lets the trigger
     /// take effect before the timed wait.
     /// </summary>
-    IEnumerator MoveStartToLeft(int idx)
+    IEnumerator MoveStarToLeft(int idx)
     {
         bonusStarAnim.SetTrigger("move");        
         moveStar[idx].enabled = false;
