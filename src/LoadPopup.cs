@@ -32,7 +32,7 @@ public class LoadPopup : MonoBehaviour
 		int fileCnt = Files.Length;
 
         for (int i = 0; i < fileCnt; i++){
-            GameObject go = Instantiate(itemPrefab) as GameObject;
+            GameObject go = Instantiate(itemPrefab);
 			go.GetComponent<RectTransform>().SetParent( root );
             go.GetComponent<RectTransform>().localScale = Vector3.one;
 

@@ -141,7 +141,7 @@ public class ResultStagePopup : MonoBehaviour
         Data_Manager.Instance.Play_SFX(SFX.RESULT_SOUND);
         Data_Manager.Instance.state = MENU_STATE.RESULT;
 
-        LeanTween.value(0f, (float)Data_Manager.Instance.m_Score, 2.5f)
+        LeanTween.value(0f, Data_Manager.Instance.m_Score, 2.5f)
         .setEase(LeanTweenType.easeInOutQuad)
         .setOnUpdate((float x) => 
         {

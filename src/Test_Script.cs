@@ -38,7 +38,7 @@ public class Test_Script : MonoBehaviour {
             {
                 Vector3 pos = m_BGPanel_Manager.m_BG_List[i,j].transform.position;
                 pos = new Vector3(pos.x, pos.y + 0.15f, pos.z);
-                GameObject PanelObject = Instantiate(m_Panel_Prefab, pos,Quaternion.identity, m_Root.transform) as GameObject;
+                GameObject PanelObject = Instantiate(m_Panel_Prefab, pos,Quaternion.identity, m_Root.transform);
                 Panel_Script panelScript = PanelObject.GetComponent<Panel_Script>();
 
                 panelScript.SetPos(i,j, DRAG_DIRECTION.DOWN);
