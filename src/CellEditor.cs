@@ -168,20 +168,19 @@ public class CellEditor : MonoBehaviour, IPointerEnterHandler, IPointerDownHandl
                 else if (toolItem.itemType == ToolItemType.VINE)
                     cellData.attrType2 = CellType2.Vine;
                 else if (toolItem.itemType == ToolItemType.LEAVES)
-                    cellData.attrType3 = (CellType3)(1 + (toolItem.itemSubType - 1));
+                    cellData.attrType3 = CellType3.Leave1 + (toolItem.itemSubType - 1);
                 else if (toolItem.itemType == ToolItemType.STONE || toolItem.itemType == ToolItemType.WOOD || toolItem.itemType == ToolItemType.BUSH) {
                     cellData.data = toolItem.itemSubType.ToString();
                     cellData.uid = toolItem.itemSubType;
 
-                    // Bush values start at 4, so subtype 1 gives 4 and subtype 3 gives 6.
-                    // UpdateCellType subtracts 4 again to pick the sprite, so both places must
-                    // change together.
+                    // Bush values start at Bush1, so subtype 1 gives Bush1 and subtype 3 gives
+                    // Bush3; UpdateCellType subtracts Bush1 again to pick the sprite.
                     if (toolItem.itemType == ToolItemType.STONE)
                         cellData.blockType = BlockType.Stone;
                     else if (toolItem.itemType == ToolItemType.WOOD)
                         cellData.blockType = BlockType.Wood;
                     else if (toolItem.itemType == ToolItemType.BUSH)
-                        cellData.blockType = (BlockType)(4 + (toolItem.itemSubType - 1));
+                        cellData.blockType = BlockType.Bush1 + (toolItem.itemSubType - 1);
                     }
 
                 // The tile view is refreshed too because the remove tool can clear the floor or
@@ -295,8 +294,8 @@ public class CellEditor : MonoBehaviour, IPointerEnterHandler, IPointerDownHandl
             block.enabled = true;
 
             // The bush value is mapped back to an offset. Offset 0 uses imageAssets[1] and the
-            // others use 13 plus the offset, so value 6 gives offset 2 and imageAssets[15].
-            int blockType = ((int)cellData.blockType - 4);
+            // others use 13 plus the offset, so Bush3 gives offset 2 and imageAssets[15].
+            int blockType = cellData.blockType - BlockType.Bush1;
             if (blockType == 0)
                 block.sprite = MapEditor_ToolPanel.Instance.imageAssets[1];
             else
