@@ -1,5 +1,5 @@
 // The scenes MapEditor, Game and Main, built in code as a scene load would: only the objects the
-// game's jobs use, every reference set. Art and sounds are blank placeholders with names.
+// game's features use, every reference set. Art and sounds are blank placeholders with names.
 using System;
 using System.Collections.Generic;
 using System.Linq;
